@@ -1,0 +1,10 @@
+// Replacement for Spire.Pdf's page scaling modes (no registry serves Spire.Pdf).
+namespace Spire.Pdf.Print
+{
+    public enum PdfSinglePageScalingMode
+    {
+        FitSize,
+        ActualSize,
+        ShrinkOversized
+    }
+}

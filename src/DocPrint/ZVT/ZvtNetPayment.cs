@@ -15,7 +15,7 @@ namespace DocPrint.ZVT
 
 
         [Required]
-        [Range(1, 65365)]
+        [Range(1, 65535)]
         public int IpPort { get; set; }
 
         /// <summary>

@@ -11,11 +11,10 @@ namespace DocPrint.Models.ZVT
         public string IpAddress { get; set; }
 
         /// <summary>
-        /// The upper bound is 65365, below the highest TCP port 65535, so ports above it are
-        /// rejected.
+        /// The upper bound is 65535, the highest TCP port.
         /// </summary>
         [Required]
-        [Range(1, 65365)]
+        [Range(1, 65535)]
         public int IpPort { get; set; }
 
         /// <summary>

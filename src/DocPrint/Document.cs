@@ -50,8 +50,8 @@ namespace DocPrint
             // Every saved file must stay under this folder; PrinterName and DocumentName come from
             // the job file and could otherwise climb out with "..".
             string baseFolder = Path.GetFullPath(@"c:\Temp\");
-            string folder = Path.GetFullPath(@"c:\Temp\" + PrinterName);
-            string path = Path.GetFullPath(@"c:\Temp\" + PrinterName + @"\" + DocumentName + @".pdf");
+            string folder = Path.GetFullPath(Path.Combine(@"c:\Temp\", PrinterName));
+            string path = Path.GetFullPath(Path.Combine(@"c:\Temp\", PrinterName, DocumentName + @".pdf"));
 
             // Both paths are checked after GetFullPath has resolved relative segments.
             if (!IsInsideFolder(baseFolder, folder) || !IsInsideFolder(baseFolder, path))
@@ -113,12 +113,12 @@ namespace DocPrint
         }
 
         /// <summary>
-        /// Pages are read again from Base64, not from the saved file, so Rotate and SetOrientation
-        /// changes on disk do not reach the printer.
+        /// Pages are read from the saved file at path, so Rotate and SetOrientation changes on disk
+        /// reach the printer.
         /// </summary>
         public bool Print(string path)
         {
-            MemoryStream mStrm = new MemoryStream(Convert.FromBase64String(Base64));
+            MemoryStream mStrm = new MemoryStream(File.ReadAllBytes(path));
             PdfDocument pdfDoc = PdfReader.Open(mStrm, PdfDocumentOpenMode.Import);
             int Anzahl = pdfDoc.PageCount;
 

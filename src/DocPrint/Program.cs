@@ -36,6 +36,8 @@ namespace DocPrint
                         if (document.FunctionName == "PrintDocument")
                         {
                             var path = document.Save();                            
+                            document.Rotate(path);
+                            document.SetOrientation(path);
                             document.Print(path);
                            }
                         if (document.FunctionName == "ECPayment")

@@ -1,0 +1,36 @@
+using System.IO;
+using System.Threading;
+using Xunit;
+
+namespace DocPrint.Tests
+{
+    public class PaymentJobTests
+    {
+        [Fact]
+        public void PaymentJobAsksTheTerminalForTheAmount()
+        {
+            ZvtTerminal.ZvtTerminal terminal = StartTerminal();
+            string jobFile = Path.GetTempFileName();
+
+            Job.Run(jobFile, new { FunctionName = "ECPayment", IpAddress = "127.0.0.1", IpPort = terminal.Port, Cents = 1234 });
+
+            Assert.Equal(1234, terminal.LastAuthorisedCents);
+            Assert.False(File.Exists(jobFile));
+        }
+
+        [Fact]
+        public void PaymentIsFalseWhenTheTerminalAborts()
+        {
+            ZvtTerminal.ZvtTerminal terminal = StartTerminal();
+
+            Assert.False(new Document { IpAddress = "127.0.0.1", IpPort = terminal.Port, Cents = 0 }.Payment());
+        }
+
+        private static ZvtTerminal.ZvtTerminal StartTerminal()
+        {
+            var terminal = new ZvtTerminal.ZvtTerminal(0);
+            new Thread(terminal.Serve) { IsBackground = true }.Start();
+            return terminal;
+        }
+    }
+}

@@ -43,7 +43,8 @@ namespace DocPrint
                         if (document.FunctionName == "ECPayment")
                         {
 
-                            document.Payment();
+                            if (!document.Payment())
+                                throw new InvalidOperationException("The card terminal declined the payment of " + document.Cents + " cents.");
 
                         }
                     }

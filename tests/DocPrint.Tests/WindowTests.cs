@@ -4,6 +4,7 @@ using Xunit;
 
 namespace DocPrint.Tests
 {
+    [Collection("Window")]
     public class WindowTests
     {
         [Fact]

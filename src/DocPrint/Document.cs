@@ -93,6 +93,7 @@ namespace DocPrint
                 }
 
             doc.Save(path);
+            doc.Dispose();
 
         }
 
@@ -110,6 +111,7 @@ namespace DocPrint
             }
 
             doc.Save(path);
+            doc.Dispose();
         }
 
         /// <summary>
@@ -152,6 +154,7 @@ namespace DocPrint
                     outputDocument.Save(mStrmx, false);
                     
                     docPartitions.Add(mStrmx.ToArray());
+                    outputDocument.Dispose();
                     
                     
                 }
@@ -163,6 +166,7 @@ namespace DocPrint
                 // Short files go to the printer unchanged as the original bytes.
                 docPartitions.Add(mStrm.ToArray());
             }
+            pdfDoc.Dispose();
 
 
 

@@ -197,6 +197,7 @@ namespace DocPrint
                    }
 
                     pdfSpire.Print();
+                    pdfSpire.Dispose();
                 k++;
                
               }

@@ -7,7 +7,7 @@ using Spire.Pdf.Print;
 
 namespace Spire.Pdf
 {
-    public class PdfDocument
+    public class PdfDocument : IDisposable
     {
         private byte[] data;
         private int pageCount;
@@ -45,6 +45,11 @@ namespace Spire.Pdf
             string mode = PrintSettings.SinglePageScalingMode?.ToString() ?? "Default";
             File.WriteAllBytes(Path.Combine(folder, job + "-" + mode + ".pdf"), data);
             Console.WriteLine("Printed {0} pages on {1} ({2})", pageCount, PrintSettings.PrinterName, mode);
+        }
+
+        public void Dispose()
+        {
+            data = null;
         }
     }
 }

@@ -20,15 +20,15 @@ namespace DocPrint
             {
                 try
                 {
-                    string jasonaa;
+                    string json;
                     // The job file is read as UTF-8 and closed before processing, so it can be
                     // deleted afterwards.
                     using (var streamReader = new StreamReader(new FileStream(args[0], FileMode.Open, FileAccess.Read), Encoding.UTF8))
                     {
-                        jasonaa = streamReader.ReadToEnd();
+                        json = streamReader.ReadToEnd();
                     }
                     List<Document> documents = new List<Document>();
-                    documents = JsonConvert.DeserializeObject<List<Document>>(jasonaa);
+                    documents = JsonConvert.DeserializeObject<List<Document>>(json);
                     // Documents run in file order; the first exception stops the rest and the job
                     // file is then kept.
                     foreach (var document in documents)

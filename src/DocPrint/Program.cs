@@ -27,8 +27,7 @@ namespace DocPrint
                     {
                         json = streamReader.ReadToEnd();
                     }
-                    List<Document> documents = new List<Document>();
-                    documents = JsonConvert.DeserializeObject<List<Document>>(json);
+                    List<Document> documents = JsonConvert.DeserializeObject<List<Document>>(json);
                     // Documents run in file order; the first exception stops the rest and the job
                     // file is then kept.
                     foreach (var document in documents)

@@ -170,7 +170,6 @@ namespace DocPrint
 
 
 
-            int k = 0;
             
             
             foreach (var partition in docPartitions)
@@ -198,7 +197,6 @@ namespace DocPrint
 
                     pdfSpire.Print();
                     pdfSpire.Dispose();
-                k++;
                
               }
 

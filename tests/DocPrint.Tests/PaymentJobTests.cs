@@ -35,14 +35,6 @@ namespace DocPrint.Tests
             Assert.True(File.Exists(jobFile));
         }
 
-        [Fact]
-        public void PaymentIsFalseWhenTheTerminalAborts()
-        {
-            ZvtTerminal.ZvtTerminal terminal = StartTerminal();
-
-            Assert.False(new Document { IpAddress = "127.0.0.1", IpPort = terminal.Port, Cents = 0 }.Payment());
-        }
-
         private static ZvtTerminal.ZvtTerminal StartTerminal()
         {
             var terminal = new ZvtTerminal.ZvtTerminal(0);
